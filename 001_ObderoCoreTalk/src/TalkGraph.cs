@@ -32,7 +32,7 @@ namespace Obdero.Core.Talk
             {
                 edge.ChronoLink = true;
                 output.UnansweredNode = input;
-                output.UnansweredNodeUI = input.Id;
+                output.UnansweredNodeId = input.Id;
             }
             else
             {

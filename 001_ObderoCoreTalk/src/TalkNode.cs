@@ -47,7 +47,7 @@ namespace Obdero.Core.Talk
         public TalkNode UnansweredNode { get; set; }
         public Guid UnansweredNodeId { get; set; }
         /// <summary>
-        /// Left out of saved files; set by Connect for the editor.
+        /// Left out of saved files; holds the editor's on-screen element only.
         /// </summary>
         [JsonIgnore]
         public object UnansweredNodeUI { get; set; }

@@ -47,8 +47,7 @@ public class ConversationBehaviour : NavigationView
 
     public void SetConversationPossible(PossibleMatch conv) {
         Init();
-        // Navigation is blocked while the conversation is open and blocked again when an ending is
-        // reached.
+        // Navigation is blocked while the conversation is open and freed when an ending is reached.
         BlockNavigationView(true);
         _possibleMatch = conv;
         _img.sprite = conv.Picture;
@@ -86,7 +85,7 @@ public class ConversationBehaviour : NavigationView
         _endImg.sprite = end.Logo;
         _endText.text = "«"+end.Name+"» ending";
         _endPanel.gameObject.SetActive(true);
-        BlockNavigationView(true);
+        BlockNavigationView(false);
     }
 
     private void _conv_UpdateAnswer3(string content) {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Obdero.Core.Talk;
-using Obdero.Infrastructure;
 using UnityEngine;
 using UnityEngine.UI;
 using Newtonsoft.Json;
