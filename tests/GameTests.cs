@@ -16,7 +16,8 @@ using Xunit;
 /// </summary>
 public class GameTests
 {
-    private const string Tile = "click AboutSms/Conversations/Scroll View/Viewport/Content/ConversationTile(Clone)";
+    private const string Tiles = "AboutSms/Conversations/Scroll View/Viewport/Content";
+    private const string Tile = "click " + Tiles + "/ConversationTile(Clone)";
     private const string View = "AboutSms/Navigation/ConversationDetailView(Clone)";
     private const string Choice = "click " + View + "/AnswerPanel/Choice/Background/Choice";
     private const string Return = "click " + View + "/NavigationBar/Return";
@@ -69,7 +70,7 @@ public class GameTests
         Run("click Choice/No");
         Assert.Equal("Sam", TextAt("Match/BottomChoice/Name"));
         Run("click Choice/Yes");
-        var tiles = Program.Find("AboutSms/Conversations/Scroll View/Viewport/Content").transform;
+        var tiles = Program.Find(Tiles).transform;
         Assert.Equal("Lucy", Assert.Single(Children(tiles)).Find("Name").GetComponent<Text>().text);
         Assert.NotNull(Program.Find("Match/Restart"));
     }
@@ -156,7 +157,7 @@ public class GameTests
         Run("click Match/Restart");
         Assert.NotNull(GameObject.Find("FirstLaunch"));
         Assert.Equal("Lucy", TextAt("Match/BottomChoice/Name"));
-        Assert.Equal(0, Program.Find("AboutSms/Conversations/Scroll View/Viewport/Content").transform.childCount);
+        Assert.Equal(0, Program.Find(Tiles).transform.childCount);
         Assert.Equal("Anna", SaveManager.Instance.GetPlayerName());
         Assert.True(SaveManager.Instance.HasReachEnd("ghosted"));
     }

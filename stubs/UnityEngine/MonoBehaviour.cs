@@ -160,10 +160,13 @@ namespace UnityEngine
                 frameCount++;
                 deltaTime = FrameLength;
                 now += FrameLength;
-                foreach (var script in ActiveScripts())
+                // One list for the frame: a script made during it starts on the next frame, before
+                // its first Update.
+                var scripts = ActiveScripts();
+                foreach (var script in scripts)
                     if (!script.destroyed && script.gameObject.activeInHierarchy)
                         script.Begin();
-                foreach (var script in ActiveScripts())
+                foreach (var script in scripts)
                     if (!script.destroyed && script.gameObject.activeInHierarchy)
                         script.Call("Update");
                 Coroutine.ResumeDue();
