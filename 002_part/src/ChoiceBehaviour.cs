@@ -30,18 +30,16 @@ public class ChoiceBehaviour : MonoBehaviour {
     /// <param name="yes"></param>
     public void DefinitiveChoice(bool yes) {
 
-        // Ratio is pushed to the extreme for the trigger, then reset to the neutral 0.5 for the
-        // next card.
+        // Ratio is pushed to the extreme for the trigger; the animation resets it to the neutral
+        // 0.5 for the next card.
         if (yes) {
             _anim.SetFloat("Ratio", 1);
             _anim.SetTrigger("Yes");
-            _anim.SetFloat("Ratio", 0.5f);
             
         }
         else {
             _anim.SetFloat("Ratio", 0);
             _anim.SetTrigger("No");
-            _anim.SetFloat("Ratio", 0.5f);
         }
         StartCoroutine(ChoiceMadeAnimation(yes));
     }
@@ -49,10 +47,11 @@ public class ChoiceBehaviour : MonoBehaviour {
     #region "  Animation  "
 
     /// <summary>
-    /// Waits half a second and does nothing else.
+    /// Waits half a second, then sets Ratio back to the neutral 0.5.
     /// </summary>
     private IEnumerator ChoiceMadeAnimation(bool yes) {
         yield return new WaitForSeconds(0.5f);
+        _anim.SetFloat("Ratio", 0.5f);
     }
 
     #endregion

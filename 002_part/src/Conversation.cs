@@ -25,13 +25,13 @@ public class Conversation
     public event EndHandler ReachedEnd;
 
     /// <summary>
-    /// The constructor reads the character name from Nodes[0] as a RootNode, so it needs the first
-    /// node to be a root even though the start node is looked up again below.
+    /// The character name comes from the graph's first RootNode, which is also where the
+    /// conversation starts.
     /// </summary>
     public Conversation(TalkGraph graph)
     {
         Graph = graph;
-        Name = (Graph.Nodes[0] as RootNode).CharacterName;
+        Name = (Graph.Nodes.Where(n => n is RootNode).FirstOrDefault() as RootNode).CharacterName;
         ImageName = Name;
 
         AllAnswers = new Dictionary<TalkNode, int>();

@@ -73,7 +73,9 @@ public class LineBehaviour : MonoBehaviour {
 
     public void SetTyping(bool typing=true) {
         InitReference();
-        _dots.SetActive(true);
+        _dots.SetActive(typing);
+        if (!typing)
+            return;
         // Spaces keep the bubble one line high around the dots.
         _contentText.text = "   ";
         _timeText.text = string.Empty;

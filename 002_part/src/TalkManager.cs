@@ -58,8 +58,8 @@ public class TalkManager {
 
         foreach (var c in Characters)
         {
-            // This expects each graph's first node to be its RootNode.
-            var character = (c.Nodes[0] as RootNode).CharacterName;
+            // The name comes from the graph's first RootNode, wherever it stands.
+            var character = (c.Nodes.Where(n => n is RootNode).FirstOrDefault() as RootNode).CharacterName;
             Debug.Log("Char : " + character);
             names.Add(character);
         }
@@ -201,6 +201,7 @@ public class TalkManager {
 
                 StreamReader reader = fi.OpenText();
                 var fileContent = reader.ReadToEnd();
+                reader.Close();
 
                 Debug.Log("File content : " + fileContent);
 
@@ -228,6 +229,7 @@ public class TalkManager {
 
                 StreamReader reader = fi.OpenText();
                 var fileContent = reader.ReadToEnd();
+                reader.Close();
 
                 Debug.Log("File content : " + fileContent);
 
