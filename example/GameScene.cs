@@ -16,9 +16,9 @@ public static class GameScene
     public static string DataPath()
     {
         var folder = new DirectoryInfo(AppContext.BaseDirectory);
-        while (!Directory.Exists(Path.Combine(folder.FullName, "002_part", "Assets")))
+        while (!Directory.Exists(Path.Combine(folder.FullName, "Game", "Assets")))
             folder = folder.Parent;
-        return Path.Combine(folder.FullName, "002_part", "Assets");
+        return Path.Combine(folder.FullName, "Game", "Assets");
     }
 
     public static void Build()
