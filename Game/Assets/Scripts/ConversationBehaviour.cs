@@ -182,17 +182,17 @@ public class ConversationBehaviour : NavigationView
         SetTyping();
         switch (node.TalkingType) {
             case TalkingType.Simple:
-                yield return new WaitForSeconds(content.Length * 0.1f);
+                yield return new WaitForSeconds(content.Length * SimpleTyping);
                 break;
             case TalkingType.Long:
-                yield return new WaitForSeconds(content.Length * 0.3f);
+                yield return new WaitForSeconds(content.Length * LongTyping);
                 break;
             case TalkingType.Display:
                 yield return new WaitForSeconds(Giant);
                 // Display waits Giant seconds with the bubble, removes it, then waits again
                 // without any bubble.
                 SetTyping(false);
-                yield return new WaitForSeconds(content.Length * 0.1f);
+                yield return new WaitForSeconds(content.Length * SimpleTyping);
                 break;
         }
 
@@ -305,7 +305,7 @@ public class ConversationBehaviour : NavigationView
     private const float High = 5f;
 
     /// <summary>
-    /// Per-character typing times; ConvChat uses the 0.1 and 0.3 literals rather than these.
+    /// Per-character typing times.
     /// </summary>
     private const float SimpleTyping = 0.1f;
     private const float LongTyping = 0.3f;
