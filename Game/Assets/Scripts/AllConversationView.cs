@@ -39,7 +39,7 @@ public class AllConversationView : ViewBehaviour {
 
         // A new detail view is instantiated on every open, so reopening a match starts its
         // conversation again from the graph.
-        GameObject convView = GameObject.Instantiate(ConversationDetailView, app.NavigationViewContainer) as GameObject;
+        GameObject convView = GameObject.Instantiate(ConversationDetailView, app.NavigationViewContainer);
         convView.GetComponent<NavigationView>().SetNavigationControler(app);
         convView.GetComponent<ConversationBehaviour>().SetConversationPossible(conv);
  
@@ -48,7 +48,7 @@ public class AllConversationView : ViewBehaviour {
     #region "  Instantiate prefab  "
 
     private void CreateConversation(PossibleMatch conversation) {
-        GameObject conversationTile = GameObject.Instantiate(ConversationTile, _content) as GameObject;
+        GameObject conversationTile = GameObject.Instantiate(ConversationTile, _content);
 
             ConversationDetailBehaviour beh = conversationTile.GetComponent<ConversationDetailBehaviour>();
 

@@ -28,7 +28,7 @@ public class AwardsBehaviour : MonoBehaviour {
         // Looked up per tile; only the first lookup matters but repeating it keeps CreateAward
         // independent of Start order.
         _content = transform.Find("Scroll View/Viewport/Content");
-        GameObject award = GameObject.Instantiate(Tile, _content) as GameObject;
+        GameObject award = GameObject.Instantiate(Tile, _content);
         AwardTileBehaviour beh = award.GetComponent<AwardTileBehaviour>();
         beh.SetAward(end);
     }

@@ -66,11 +66,6 @@ public class ChoiceBehaviour : MonoBehaviour {
 
         _anim.SetFloat("Ratio", move);
 
-        float noRatio = ratio;
-        float yesRatio = ratio * -1;
-        yesRatio = yesRatio < 0 ? 0 : yesRatio;
-
-
         SetMatchImage(Mathf.Abs(ratio));
     }
 

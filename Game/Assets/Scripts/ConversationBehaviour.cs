@@ -197,7 +197,7 @@ public class ConversationBehaviour : NavigationView
         }
 
 
-        AddLine(content, LineSender.Other, withLine, default(DateTime?));
+        AddLine(content, LineSender.Other, withLine);
         if (!multiple) {
             if (!string.IsNullOrEmpty(node.Answers[0].Title))
                 _answer.SetAnswer(0, node.Answers[0].Title);
@@ -222,11 +222,11 @@ public class ConversationBehaviour : NavigationView
         if (_lastLineTyping != null) {
             _lastLineTyping.DeleteMe();
             _lastLineTyping = null;
-         GameObject line =     GameObject.Instantiate(sender == LineSender.Me ? LineMe : LineHim, _lineContainer) as GameObject;
+         GameObject line =     GameObject.Instantiate(sender == LineSender.Me ? LineMe : LineHim, _lineContainer);
             line.GetComponent<LineBehaviour>().SetLine(text, sender, withLine, time);
         }
         else {
-            GameObject line = GameObject.Instantiate(sender == LineSender.Me ? LineMe : LineHim, _lineContainer) as GameObject;
+            GameObject line = GameObject.Instantiate(sender == LineSender.Me ? LineMe : LineHim, _lineContainer);
             line.GetComponent<LineBehaviour>().SetLine(text, sender, withLine, time);
         }
 
@@ -238,9 +238,8 @@ public class ConversationBehaviour : NavigationView
 
     public void SetTyping(bool isTyping = true) {
         if (isTyping) {
-            LineSender sender = LineSender.Other;
             // The typing bubble always uses the other person's line prefab.
-            GameObject line = GameObject.Instantiate(sender == LineSender.Me ? LineMe : LineHim, _lineContainer) as GameObject;
+            GameObject line = GameObject.Instantiate(LineHim, _lineContainer);
             _lastLineTyping = line.GetComponent<LineBehaviour>();
             line.GetComponent<LineBehaviour>().SetTyping(true);
 

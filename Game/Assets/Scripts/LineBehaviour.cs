@@ -60,8 +60,6 @@ public class LineBehaviour : MonoBehaviour {
             _vertical.padding.bottom = 0;
         }
 
-        DateTime now = DateTime.Now;
-        
         // Always 24-hour hours and minutes.
         _timeText.text = time.ToString("HH:mm"); 
 
