@@ -43,9 +43,9 @@ public class AnswerBehaviour : MonoBehaviour {
         // An index at or past the number of choice children is ignored silently.
         Init();
         if(_choices.Count > index) {
-            Transform cho = _choices[index].transform;
-            cho.Find("ChoiceTitle").GetComponent<Text>().text = content;
-            cho.gameObject.SetActive(true);
+            Transform choice = _choices[index].transform;
+            choice.Find("ChoiceTitle").GetComponent<Text>().text = content;
+            choice.gameObject.SetActive(true);
         }
     }
 

@@ -95,8 +95,8 @@ public class LineBehaviour : MonoBehaviour {
     /// </summary>
     private void CheckSize(string s) {
         Canvas.ForceUpdateCanvases();
-        TextGenerator txt1 = _contentText.cachedTextGenerator;
-        int numberOfLines = txt1.lineCount;
+        TextGenerator textGenerator = _contentText.cachedTextGenerator;
+        int numberOfLines = textGenerator.lineCount;
        RectTransform rect = _contentText.GetComponent<RectTransform>();
         Debug.Log("number of line :" + numberOfLines);
         rect.sizeDelta = new Vector2(rect.sizeDelta.x, 15 + numberOfLines * 55);
@@ -110,13 +110,13 @@ public class LineBehaviour : MonoBehaviour {
     private int CalculateLengthOfMessage(string message) {
         int totalLength = 0;
 
-        Font mufont = _contentText.font;
+        Font font = _contentText.font;
         CharacterInfo characterInfo = new CharacterInfo();
 
         char[] arr = message.ToCharArray();
 
         foreach (char c in arr) {
-            mufont.GetCharacterInfo(c, out characterInfo, 14);
+            font.GetCharacterInfo(c, out characterInfo, 14);
             totalLength += characterInfo.advance;
         }
 

@@ -92,20 +92,20 @@ public class TalkManager {
                 Subtitle = subs[UnityEngine.Random.Range(0, subs.Count)]
             };
             foreach (var c in Characters) {
-                var g = string.Empty;
+                var characterName = string.Empty;
                 var root = c.Nodes.FirstOrDefault();
                 // A graph whose first node is not its root falls back to the first RootNode
                 // anywhere in its nodes. Each graph is expected to have one.
                 if (root is RootNode) {
-                    g = (root as RootNode).CharacterName;
+                    characterName = (root as RootNode).CharacterName;
                 }
                 else {
                     root = c.Nodes.Where(n => n is RootNode).FirstOrDefault();
-                    g = (root as RootNode).CharacterName;
+                    characterName = (root as RootNode).CharacterName;
                 }
                 // The match ignores case and the first matching graph wins. A sprite with no
                 // matching character keeps a null Graph.
-                if (g.ToLower() == possible.Name.ToLower()) {
+                if (characterName.ToLower() == possible.Name.ToLower()) {
                     possible.Graph = c;
                     break;
                 }
@@ -134,18 +134,18 @@ public class TalkManager {
                 };
                 foreach (var c in Characters)
                 {
-                    var g = string.Empty;
+                    var characterName = string.Empty;
                     var root = c.Nodes.FirstOrDefault();
                     if (root is RootNode)
                     {
-                        g = (root as RootNode).CharacterName;
+                        characterName = (root as RootNode).CharacterName;
                     }
                     else
                     {
                         root = c.Nodes.Where(n => n is RootNode).FirstOrDefault();
-                        g = (root as RootNode).CharacterName;
+                        characterName = (root as RootNode).CharacterName;
                     }
-                    if (g.ToLower() == possible.Name.ToLower())
+                    if (characterName.ToLower() == possible.Name.ToLower())
                     {
                         possible.Graph = c;
                         break;
@@ -162,28 +162,28 @@ public class TalkManager {
         var result = new List<Ending>();
 
         foreach (var c in Characters) {
-            var g = string.Empty;
+            var characterName = string.Empty;
             var root = c.Nodes.FirstOrDefault();
             if (root is RootNode) {
-                g = (root as RootNode).CharacterName;
+                characterName = (root as RootNode).CharacterName;
             }
             else {
                 root = c.Nodes.Where(n => n is RootNode).FirstOrDefault();
-                g = (root as RootNode).CharacterName;
+                characterName = (root as RootNode).CharacterName;
             }
 
             // One entry is made for each EndingNode, in node order. The deeplink is the key for
             // both the save check and the award sprite path.
             var endings = c.Nodes.Where(n => n is EndingNode).ToList();
             foreach (var e in endings) {
-                var e2 = new Ending {
-                    Character = g,
+                var ending = new Ending {
+                    Character = characterName,
                     Name = (e as EndingNode).EndingType,
                     DeepLink = ComputeDeeplink((e as EndingNode).EndingType),
                     IsDone = SaveManager.Instance.HasReachEnd(ComputeDeeplink((e as EndingNode).EndingType)),
                     Logo = Resources.Load<Sprite>("Awards/" + ComputeDeeplink((e as EndingNode).EndingType))
                 };
-                result.Add(e2);
+                result.Add(ending);
             }
         }
 
