@@ -11,7 +11,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The jobs of the started game: the example's scene with the shipped data, driven by the example's
+/// What the started game does: the example's scene with the shipped data, driven by the example's
 /// commands on the simulated clock.
 /// </summary>
 public class GameTests
